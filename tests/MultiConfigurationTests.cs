@@ -89,15 +89,7 @@ namespace ATV71MultiConfiguration.Tests
     [Fact]
     public void OkAppliesTheChoicesWhileHelpAndCancelChangeNothing()
     {
-      Assert.True(Run(screen =>
-      {
-        Get<RadioButton>(screen, "rbMultiMotors").PerformClick();
-        Get<ComboBox>(screen, "cb1LiAssign").SelectedIndex = 1;
-        screen.CommandBar.buttonOK.PerformClick();
-      }));
-      Assert.Equal(1, m_Parameters.GetValue("CHM").AsObject());
-
-      m_Parameters.Operations.Clear();
+      SetValues(m_Parameters, cnf1: 1, cnf2: 2);
       Assert.True(Run(screen =>
       {
         screen.CommandBar.buttonHelp.PerformClick();
@@ -107,9 +99,17 @@ namespace ATV71MultiConfiguration.Tests
         NameBoxes(screen)[0].Text = "Changed";
         screen.CommandBar.buttonCancel.PerformClick();
       }));
-      Assert.Equal(1, m_Parameters.GetValue("CHM").AsObject());
+      AssertValues(cnf1: 1, cnf2: 2, chm: 0);
       Assert.Equal("Configuration 1", m_Parameters.GetAttribute(string.Format(Ps2ParametersManagerPort.ConfNamePath, 0)).AsString());
       Assert.Empty(m_Parameters.Operations);
+      Assert.False(m_Parameters.IsMultiConf);
+
+      Assert.True(Run(screen =>
+      {
+        Get<RadioButton>(screen, "rbMultiMotors").PerformClick();
+        screen.CommandBar.buttonOK.PerformClick();
+      }));
+      AssertValues(cnf1: 1, cnf2: 2, chm: 1);
     }
 
     [Fact]
