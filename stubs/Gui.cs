@@ -135,7 +135,7 @@ namespace ATV71CommonMessageBox
     /// <summary>Shows the messages under the title, with an error icon and an OK button, until closed.</summary>
     public static void ShowModal(MsgConf msgConf, List<string> messages, IKernel kernel)
     {
-      using (Form box = new Form { Text = msgConf.Title, ClientSize = new Size(360, 110), FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent })
+      using (Form box = new Form { Text = msgConf.Title, ClientSize = new Size(360, 110), FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterScreen })
       {
         Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
         box.Controls.Add(new Label { Name = "lblMessages", Text = string.Join(Environment.NewLine, messages), Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft });
