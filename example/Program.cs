@@ -28,7 +28,7 @@ namespace ATV71MultiConfiguration.Example
       foreach (string id in new[] { "CNF1", "CNF2", "CHM" })
         Console.WriteLine(id + " = " + parameters.GetValue(id).AsString());
       for (int conf = 0; conf < 3; conf++)
-        Console.WriteLine("Configuration " + (conf + 1) + " name = " + parameters.GetAttribute(string.Format(Ps2ParametersManagerPort.ConfNamePath, conf)).AsString());
+        Console.WriteLine("Configuration " + (conf + 1) + " name = " + parameters.GetConfName(conf).AsString());
       Console.WriteLine("IsMultiConf = " + parameters.IsMultiConf);
       if (device.Drive != null)
       {

@@ -170,6 +170,11 @@ namespace Ps2ParametersManager
       Operations.Add("UpdateParameters(" + all + ")");
     }
 
+    public IAttribute GetConfName(int conf)
+    {
+      return GetAttribute(string.Format(ConfNamePath, conf));
+    }
+
     private void AddParameter(string id, Dictionary<int, string> possibleValues)
     {
       Add(RamPath + id, new Parameter(id, 0, possibleValues));

@@ -100,7 +100,7 @@ namespace ATV71MultiConfiguration.Tests
         screen.CommandBar.buttonCancel.PerformClick();
       }));
       AssertValues(cnf1: 1, cnf2: 2, chm: 0);
-      Assert.Equal("Configuration 1", m_Parameters.GetAttribute(string.Format(Ps2ParametersManagerPort.ConfNamePath, 0)).AsString());
+      Assert.Equal("Configuration 1", m_Parameters.GetConfName(0).AsString());
       Assert.Empty(m_Parameters.Operations);
       Assert.False(m_Parameters.IsMultiConf);
 
@@ -128,7 +128,7 @@ namespace ATV71MultiConfiguration.Tests
       Assert.True(m_Parameters.IsMultiConf);
       Assert.Equal(new[] { "DisableConsistency", "UpdateCommonParamForMultiConf", "EnableConsistency", "UpdateParameters(True)" }, m_Parameters.Operations);
       for (int conf = 0; conf < 3; conf++)
-        Assert.Equal("Line " + conf, m_Parameters.GetAttribute(string.Format(Ps2ParametersManagerPort.ConfNamePath, conf)).AsString());
+        Assert.Equal("Line " + conf, m_Parameters.GetConfName(conf).AsString());
 
       m_Parameters.Operations.Clear();
       Run(screen =>
@@ -260,7 +260,7 @@ namespace ATV71MultiConfiguration.Tests
     private void SetNames(params string[] names)
     {
       for (int conf = 0; conf < names.Length; conf++)
-        m_Parameters.GetAttribute(string.Format(Ps2ParametersManagerPort.ConfNamePath, conf)).ChangeFrom(null, names[conf]);
+        m_Parameters.GetConfName(conf).ChangeFrom(null, names[conf]);
     }
 
     private void AssertValues(int cnf1, int cnf2, int chm)
