@@ -77,13 +77,13 @@ namespace ATV71MultiConfiguration
 
                 switch (ReferenceKeeperMultiConfOption.ActiveConf)
                 {
-                    case ATV71Dtm.Drive.DeviceServices.Common.Tools.ConfigurationTools.ConfigurationId.Configuration1:
+                    case ConfigurationId.Configuration1:
                         tbConf1Name.Enabled = true;
                         break;
-                    case ATV71Dtm.Drive.DeviceServices.Common.Tools.ConfigurationTools.ConfigurationId.Configuration2:
+                    case ConfigurationId.Configuration2:
                         tbConf2Name.Enabled = true;
                         break;
-                    case ATV71Dtm.Drive.DeviceServices.Common.Tools.ConfigurationTools.ConfigurationId.Configuration3:
+                    case ConfigurationId.Configuration3:
                         tbConf3Name.Enabled = true;
                         break;
                     default:
@@ -251,7 +251,7 @@ namespace ATV71MultiConfiguration
             {
                 MsgConf msgConf = new MsgConf(MsgIco.ERROR, MsgStyle.MODAL, MsgBt.OK, Resources.ERROR_ASSIGNMENT_TITLE);
                 List<string> msgs = new List<string>() { Resources.ERROR_ASSIGNMENT };
-                ATV71CommonMessageBox.CommonMessageBox.ShowModal(msgConf, msgs, kernel);
+                CommonMessageBox.ShowModal(msgConf, msgs, kernel);
             }
 
             UpdateOkButtonState();
