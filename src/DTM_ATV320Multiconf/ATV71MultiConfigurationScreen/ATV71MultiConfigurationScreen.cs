@@ -150,14 +150,14 @@ namespace ATV71MultiConfiguration
             ReferenceKeeperMultiConfOption.ConfigurationsNames[1] = tbConf2Name.Text;
             ReferenceKeeperMultiConfOption.ConfigurationsNames[2] = tbConf3Name.Text;
 
-            (Result as object[])[0] = 1;
+            (Result as object[])[0] = (int)ModalResult.mrOk;
 
             return true;
         }
 
         protected override void CancelOrCloseDialog()
         {
-            (Result as object[])[0] = 0;
+            (Result as object[])[0] = (int)ModalResult.mrCancel;
         }
 
         public override void SetUserData(params object[] userData)
