@@ -72,12 +72,12 @@ namespace ATV71MultiConfiguration
 
       if (AskForMultiConfiguration())
       {
-        PleaseDialogBoxManager _pleaseDialogBox = new PleaseDialogBoxManager(((DeviceBrick)m_DeviceBrick));
-        _pleaseDialogBox.LaunchWaitDialogBox();
+        PleaseDialogBoxManager pleaseDialogBox = new PleaseDialogBoxManager(((DeviceBrick)m_DeviceBrick));
+        pleaseDialogBox.LaunchWaitDialogBox();
 
         status &= AskConfigurationType();
 
-        _pleaseDialogBox.CloseWaitDialogBox();
+        pleaseDialogBox.CloseWaitDialogBox();
       }
 
       return status;
@@ -89,11 +89,11 @@ namespace ATV71MultiConfiguration
 
       IParameter param1 = m_ParametersManager.GetElement(CNF1_PARAMETER_PATH) as IParameter;
       IParameter param2 = m_ParametersManager.GetElement(CNF2_PARAMETER_PATH) as IParameter;
-      IParameter paramm = m_ParametersManager.GetElement(CHM_PARAMETER_PATH) as IParameter;
+      IParameter paramMultiMotor = m_ParametersManager.GetElement(CHM_PARAMETER_PATH) as IParameter;
 
       IAttribute attribute1 = param1.GetAttribute(ATTRIBUTE_VALUE);
       IAttribute attribute2 = param2.GetAttribute(ATTRIBUTE_VALUE);
-      IAttribute attributem = paramm.GetAttribute(ATTRIBUTE_VALUE);
+      IAttribute attributeMultiMotor = paramMultiMotor.GetAttribute(ATTRIBUTE_VALUE);
 
       if (m_MultiConfigurationOption.ParamSwitch1.Key == _ParamSwitchNoKey && m_MultiConfigurationOption.ParamSwitch2.Key != _ParamSwitchNoKey)
       {
@@ -109,7 +109,7 @@ namespace ATV71MultiConfiguration
       ushort multimotor = 0;
       if (m_MultiConfigurationOption.ConfigurationType == ATV71MultiConfigurationOption.eConfigurationType.eMultiMotor)
         multimotor = 1;
-      status &= attributem.ChangeFrom(this, multimotor);
+      status &= attributeMultiMotor.ChangeFrom(this, multimotor);
 
       if (m_MultiConfigurationOption.ConfigurationType != ATV71MultiConfigurationOption.eConfigurationType.eSingle && multimotor != 1)
       {
@@ -141,7 +141,7 @@ namespace ATV71MultiConfiguration
             status &= m_Servicetools.WriteFunction(param2, (ushort)m_MultiConfigurationOption.ParamSwitch2.Key);
 
             // Écriture du paramètre ChMot
-            status &= m_Servicetools.WriteFunction(paramm, multimotor);
+            status &= m_Servicetools.WriteFunction(paramMultiMotor, multimotor);
 
             // Téléchargement du fichier
             status &= m_Servicetools.DownloadUmasFile(targetConfigurationUmasFile);
