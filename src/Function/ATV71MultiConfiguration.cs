@@ -60,7 +60,7 @@ namespace ATV71MultiConfiguration
     public ATV71MultiConfiguration(IArchitectureElement serviceOwner)
       : base(_FunctionModelId, _ServiceId, serviceOwner)
     {
-      m_DeviceBrick = ((IDeviceBrick)serviceOwner);
+      m_DeviceBrick = (IDeviceBrick)serviceOwner;
       m_Servicetools = new ServiceToolsModbusATV71(_ServiceId, m_DeviceBrick) { ParametersManager = m_DeviceBrick.ParametersManager };
       m_MultiConfigurationOption = new ATV71MultiConfigurationOption();
       m_ParametersManager = m_DeviceBrick.ParametersManager as Ps2ParametersManagerPort;
@@ -72,7 +72,7 @@ namespace ATV71MultiConfiguration
 
       if (AskForMultiConfiguration())
       {
-        PleaseDialogBoxManager pleaseDialogBox = new PleaseDialogBoxManager(((DeviceBrick)m_DeviceBrick));
+        PleaseDialogBoxManager pleaseDialogBox = new PleaseDialogBoxManager((DeviceBrick)m_DeviceBrick);
         pleaseDialogBox.LaunchWaitDialogBox();
 
         status &= AskConfigurationType();
